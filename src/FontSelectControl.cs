@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
+using FontFamilyCollection = System.Collections.Generic.ICollection<System.Windows.Media.FontFamily>;
 
 namespace ScadFont
 {
