@@ -49,6 +49,7 @@ namespace ScadFont
                 Left = Properties.Settings.Default.MainWindowPosition.X;
                 Top = Properties.Settings.Default.MainWindowPosition.Y;
             }
+            this.WindowState = Properties.Settings.Default.MainWindowState;
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -94,7 +95,7 @@ namespace ScadFont
                     FontSelect fs = fontSelectBox1.SelectedFont;
                     if (fs.FontFamily != null)
                     {
-                        this.txtText.FontFamily = new System.Windows.Media.FontFamily(fs.FontFamily.Name);
+                        this.txtText.FontFamily = new System.Windows.Media.FontFamily(fs.FontFamily.OrgnName);
                         this.txtText.FontStretch = fs.FontStretch;
                         this.txtText.FontStyle = fs.FontStyle;
                         this.txtText.FontWeight = fs.FontWeight;
