@@ -68,9 +68,8 @@ namespace ScadFont
                     sd.Add(ff.ToString(), ff);
                 }
             }
-            // Each refresh builds new FontFamilyItem instances. FontFamilyItem does not override
-            // Equals, so an item taken from an earlier list does not compare equal to any item in
-            // this one.
+            // Each refresh builds new FontFamilyItem instances. They compare equal by Source, so the
+            // selected item is found again in this list while its family is in it.
             cboFontFamily.ItemsSource = sd.Values;
         }
         #endregion
@@ -230,6 +229,14 @@ namespace ScadFont
         {
             // Source is the sort key, the lookup key and the name that is persisted.
             return this.font.Source;
+        }
+        public override bool Equals(object obj)
+        {
+            return obj is FontFamilyItem && obj.ToString() == this.ToString();
+        }
+        public override int GetHashCode()
+        {
+            return this.ToString().GetHashCode();
         }
         #endregion
 
