@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -242,7 +243,7 @@ namespace ScadFont
             // result is 10, 12, 10, 12, 10. An empty string yields all defaults.
             double[] d = new double[count];
             // Splitting on commas comes before parsing, so a comma can never act as a decimal
-            // separator. In a comma-decimal culture, "1,5" becomes 1 and 5.
+            // separator. "1,5" becomes 1 and 5, and "1.5" is 1.5 in every culture.
             string[] s = str.Split(',');
             double p;
             int i = 0;
@@ -258,7 +259,8 @@ namespace ScadFont
                     if (i == s.Length) i = 0;
                     // An unparsable token gives the default for that slot only, and the cycle
                     // continues with the next token.
-                    if (!Double.TryParse(s[i++].Trim(), out p)) p = ddefault;
+                    if (!Double.TryParse(s[i++].Trim(), NumberStyles.Float | NumberStyles.AllowThousands,
+                                        CultureInfo.InvariantCulture, out p)) p = ddefault;
                 }
                 d[n] = p;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -42,9 +43,10 @@ namespace ScadFont
         string ft(double d)
         {
             // Whole numbers print without the format, so 3.0 gives "3", while 1.5 with "0.00"
-            // gives "1.50". An empty format falls back to plain ToString.
-            if ((int)d == d || m_strFormat.Length <= 0) return d.ToString();
-            return d.ToString(m_strFormat);
+            // gives "1.50". An empty format falls back to plain ToString. The invariant culture
+            // keeps the decimal point that OpenSCAD reads, whatever the user's culture.
+            if ((int)d == d || m_strFormat.Length <= 0) return d.ToString(CultureInfo.InvariantCulture);
+            return d.ToString(m_strFormat, CultureInfo.InvariantCulture);
         } /* End ft() */
 
         /* 文字ごとの付加情報の作成 */
