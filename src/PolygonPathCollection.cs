@@ -29,8 +29,8 @@ namespace ScadFont
                                         ff.FontStyle,
                                         ff.FontWeight,
                                         ff.FontStretch);
-            // Only a typeface that yields a glyph typeface can be converted, because every
-            // conversion below reads m_gt.
+            // Only a typeface that yields a glyph typeface can be converted. Without one m_gt
+            // stays null, and every character is then treated as having no glyph.
             GlyphTypeface gtf;
             if (typeface.TryGetGlyphTypeface(out gtf))
             {
@@ -165,7 +165,7 @@ namespace ScadFont
             // text must be taken before the next call.
             Clear();
             ushort index;
-            if (m_gt.CharacterToGlyphMap.TryGetValue((int)ch, out index))
+            if (m_gt != null && m_gt.CharacterToGlyphMap.TryGetValue((int)ch, out index))
             {
                 m_ch = ch;
                 var glyphgeo = m_gt.GetGlyphOutline(index, ToEm(size), ToEm(size));
