@@ -290,7 +290,8 @@ namespace ScadFont
         {
             SaveFileDialog dlg = new SaveFileDialog();
 
-            dlg.InitialDirectory = Path.GetDirectoryName(this.txtFileName.Text);
+            // Path.GetDirectoryName throws for an empty or blank path, so none is given then.
+            dlg.InitialDirectory = String.IsNullOrWhiteSpace(this.txtFileName.Text) ? "" : Path.GetDirectoryName(this.txtFileName.Text);
             dlg.FileName = Path.GetFileName(this.txtFileName.Text);
             dlg.Title = "OpenSCAD 起動時保存ファイルを指定してください。";
             dlg.Filter = "OpenSCAD File (*.scad)|*.scad|Text Files (*.txt)|*.txt|All Files (*.*)|*.*";
