@@ -69,8 +69,11 @@ namespace ScadFont
                 }
             }
             // Each refresh builds new FontFamilyItem instances. They compare equal by Source, so the
-            // selected item is found again in this list while its family is in it.
+            // selected item is found again in this list while its family is in it. Otherwise the
+            // first family is chosen, as FontSelect does for an unknown name, so that the bound
+            // FontFamily never stays null.
             cboFontFamily.ItemsSource = sd.Values;
+            if (cboFontFamily.SelectedItem == null) cboFontFamily.SelectedIndex = 0;
         }
         #endregion
         #region イベント処理
