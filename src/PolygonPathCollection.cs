@@ -407,9 +407,9 @@ namespace ScadFont
         void GetBezierSegment(PolygonPath pp, Point p0, Point p1, Point p2, Point p3, double res)
         {
             // Splits at t = 0.5 until every leg of the control polygon is at most res. Each split
-            // roughly halves the legs, so a 1.6 mm leg at res 0.4 ends after about two levels. res
-            // is expected to be above zero.
-            if (v_pp(p0, p1) > res || v_pp(p1, p2) > res || v_pp(p2, p3) > res)
+            // roughly halves the legs, so a 1.6 mm leg at res 0.4 ends after about two levels. A res
+            // of zero or less would never end, so it splits nothing.
+            if (res > 0 && (v_pp(p0, p1) > res || v_pp(p1, p2) > res || v_pp(p2, p3) > res))
             {
                 var m0 = p_ppn(p0, p1);
                 var m1 = p_ppn(p1, p2);
