@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
-using FontFamilyCollection = System.Collections.Generic.ICollection<System.Windows.Media.FontFamily>;
 
 namespace ScadFont
 {
@@ -48,7 +47,7 @@ namespace ScadFont
         /// </summary>
         private void UpdateFontList()
         {
-            FontFamilyCollection fm = Fonts.SystemFontFamilies;
+            ICollection<FontFamily> fm = Fonts.SystemFontFamilies;
             // The list is keyed and sorted by the family's Source string. Add throws
             // ArgumentException if two families yield the same key.
             SortedDictionary<string, FontFamilyItem> sd = new SortedDictionary<string, FontFamilyItem>();
