@@ -19,12 +19,12 @@ namespace ScadFont
         /// <summary>
         /// Defaults that apply per character when a field is empty or a value cannot be parsed.
         /// </summary>
-        private const double m_cnSize = 20.0f;      // サイズ
-        private const double m_cnRes = 0.5f;      // 解像度
-        private const double m_cnXOffset = 0.0f;    // 文字間オフセットX
-        private const double m_cnYOffset = 0.0f;    // 文字間オフセットY
-        private const double m_cnZOffset = 0.0f;    // 文字間オフセットZ
-        private const double m_cnHeight = 10.0f;     // 立体の厚さ
+        private const double m_cnSize = 20.0;      // サイズ
+        private const double m_cnRes = 0.5;      // 解像度
+        private const double m_cnXOffset = 0.0;    // 文字間オフセットX
+        private const double m_cnYOffset = 0.0;    // 文字間オフセットY
+        private const double m_cnZOffset = 0.0;    // 文字間オフセットZ
+        private const double m_cnHeight = 10.0;     // 立体の厚さ
         #endregion
 
         #region コンストラクタ

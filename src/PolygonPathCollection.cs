@@ -53,7 +53,7 @@ namespace ScadFont
         string GetCharInfo(double size)
         {
             return string.Format("/* '{0}' : \"{1}\":{2}:{3}:{4} : {5}mm */\r\n",
-                    m_ch, m_gt.FamilyNames.Values.First().ToString(),
+                    m_ch, m_gt.FamilyNames.Values.First(),
                     m_gt.Style, m_gt.Weight, m_gt.Stretch, ft(size));
         } /* End GetCharInfo() */
 
@@ -165,7 +165,7 @@ namespace ScadFont
             // text must be taken before the next call.
             Clear();
             ushort index;
-            if (m_gt != null && m_gt.CharacterToGlyphMap.TryGetValue((int)ch, out index))
+            if (m_gt != null && m_gt.CharacterToGlyphMap.TryGetValue(ch, out index))
             {
                 m_ch = ch;
                 var glyphgeo = m_gt.GetGlyphOutline(index, ToEm(size), ToEm(size));
@@ -253,7 +253,7 @@ namespace ScadFont
             List<Point> ps = new List<Point>();
             foreach (PolygonPath pp in this)
             {
-                ps.AddRange(pp.ToArray());
+                ps.AddRange(pp);
             } /* End foreach() */
             // Sorting by X then Y fixes the order of the points list, and the indexes in paths
             // refer to this order.
