@@ -169,8 +169,8 @@ namespace ScadFont
             {
                 m_ch = ch;
                 var glyphgeo = m_gt.GetGlyphOutline(index, ToEm(size), ToEm(size));
-                var geogeo = glyphgeo.GetOutlinedPathGeometry();
-                foreach (PathFigure pf in geogeo.Figures)
+                var pathgeo = glyphgeo.GetOutlinedPathGeometry();
+                foreach (PathFigure pf in pathgeo.Figures)
                 {
                     /* 座標リストを作成する */
                     PolygonPath pd = new PolygonPath();
@@ -368,14 +368,14 @@ namespace ScadFont
                 {
                     if (pp.IndexOf("\r\n") >= 0)
                     {
-                        var zz = (dest + pp).Split("\r\n".ToArray(), StringSplitOptions.RemoveEmptyEntries);
-                        for (int ii = 0; ii < zz.Count() - 1; ii++)
+                        var lines = (dest + pp).Split("\r\n".ToArray(), StringSplitOptions.RemoveEmptyEntries);
+                        for (int ii = 0; ii < lines.Count() - 1; ii++)
                         {
-                            sb.Append(zz[ii].Trim());
+                            sb.Append(lines[ii].Trim());
                             sb.Append("\r\n");
                         } /* End for() */
                         dest.Clear();
-                        dest.Append(zz.Last());
+                        dest.Append(lines.Last());
                     }
                     else
                     {
